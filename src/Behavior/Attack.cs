@@ -40,7 +40,7 @@ namespace Behavior
 		/// <param name="obj">Object.</param>
 		public override void Run( AttackSetting setting , GameObject obj )
 		{
-			
+			setting.Target.GetComponent<BaseStatus>( ).HealthPoint -= setting.Power;
 		}
 
 	}
