@@ -11,7 +11,7 @@ public static class Program
 	{
 		if( args.Length < 3 )
 		{
-			System.Console.WriteLine( "usage: Example <bot id> <token> <channel>" );
+			Console.WriteLine( "usage: Example <bot id> <token> <channel>" );
 			return;
 		}
 		Scenes.Title( args[0] , args[1] , args[2] ).StartBtn( );
@@ -20,7 +20,7 @@ public static class Program
 		scene.IRC.DoConnect( );
 
 		ConcurrentQueue<string> typed = new ConcurrentQueue<string>( );
-		new Thread( ( ) => { for( string line = System.Console.ReadLine( ) ; line != null ; line = System.Console.ReadLine( ) ) typed.Enqueue( line ); } ) { IsBackground = true }.Start( );
+		new Thread( ( ) => { for( string line = Console.ReadLine( ) ; line != null ; line = Console.ReadLine( ) ) typed.Enqueue( line ); } ) { IsBackground = true }.Start( );
 		for( int frame = 1 ; Application.loadedLevelName == "MainScene" ; frame++ )
 		{
 			string line;
@@ -28,14 +28,21 @@ public static class Program
 			{
 				scene.Console.InputText.text = line;
 				scene.Console.OnInputTextChange( );
-				System.Console.WriteLine( "GM commands: " + scene.Console.CommandContent.text );
-				scene.Console.OnHandleCommand( );
+				Console.WriteLine( "GM commands: " + scene.Console.CommandContent.text );
+				try
+				{
+					scene.Console.OnHandleCommand( );
+				}
+				catch( Exception e )
+				{
+					Debug.Log( e.Message );
+				}
 			}
 			PlayerLoop.Frame( 1 / 30f );
 			string state = scene.Level.ActiveStateName;
 			if( frame % 30 == 0 || state == "Victory" || state == "Lost" )
 			{
-				System.Console.WriteLine( "{0,3}s {1} | car x {2:0.0} health {3} | {4} | number {5} | darkies {6} | error panel {7}" ,
+				Console.WriteLine( "{0,3}s {1} | car x {2:0.0} health {3} | {4} | number {5} | darkies {6} | error panel {7}" ,
 					frame / 30 , state , scene.Car.transform.position.x , scene.Car.HealthPoint ,
 					string.Join( " | " , scene.Trees.Select( tree => tree.gameObject.name + " " + tree.GrowPoint + " " + tree.GrowUpType + " health " + tree.HealthPoint ) ) ,
 					scene.Grow.MaxMath , scene.Darkies.GetSmallDarkyCount( ) , scene.IRC.errorMessageUI.activeInHierarchy ? "shown" : "hidden" );
