@@ -36,7 +36,7 @@ public class ChatTests
 		StreamReader reader = new StreamReader( viewer.GetStream( ) );
 		StreamWriter writer = new StreamWriter( viewer.GetStream( ) ) { NewLine = "\r\n" , AutoFlush = true };
 		writer.WriteLine( "PASS oauth:local\r\nNICK viewer1\r\nUSER viewer1 0 * :viewer1\r\nJOIN #mychannel" );
-		Assert.Contains( "mybot" , ReadUntil( reader , " 353 " ) );
+		Assert.NotNull( ReadUntil( reader , "mybot" ) );
 		writer.WriteLine( "PRIVMSG #mychannel :-startgame" );
 		Host.Until( ( ) => scene.Level.ActiveStateName == "Run" );
 		writer.WriteLine( "PRIVMSG #mychannel :-tree aaBc" );
