@@ -34,6 +34,9 @@ public class GrowUp : MonoBehaviour {
 		if (LevelFsm != null && LevelFsm.ActiveStateName != "Run") {
 			return false;
 		}
+		if (value.Length < 4) {
+			return false;
+		}
 		// Modify Math feature.
 		//第1 2 3個array(陣列)存的是A B C數量
 		MaxMath -= int.Parse (value[1]);

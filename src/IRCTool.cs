@@ -23,7 +23,8 @@ public class IRCTool : MonoBehaviour {
         
         if (!AwakeDisConnect)
         {
-            CheckLogin();
+            if (!CheckLogin())
+                return;
             TwitchIrc.Instance.Username        = Config.TwitchIRC_connectInfo.Instance.getBot_ID();
             TwitchIrc.Instance.OauthToken      = Config.TwitchIRC_connectInfo.Instance.getIRC_Token();
             TwitchIrc.Instance.Channel         = Config.TwitchIRC_connectInfo.Instance.getChannel_Name();
@@ -49,7 +50,7 @@ public class IRCTool : MonoBehaviour {
     }
     #endregion
 
-    void CheckLogin(){
+    bool CheckLogin(){
         
         if (Config.TwitchIRC_connectInfo.Instance.getBot_ID().Contains(" ") ||
             Config.TwitchIRC_connectInfo.Instance.getBot_ID()==string.Empty ||
@@ -59,7 +60,9 @@ public class IRCTool : MonoBehaviour {
             Config.TwitchIRC_connectInfo.Instance.getIRC_Token()==string.Empty)
         {
             errorMessageUI.SetActive(true);        
+            return false;
         }
+        return true;
     }
 
     public void BackTitle(){

@@ -15,7 +15,7 @@ public class TitleSetIRCInfo : MonoBehaviour {
         //Save Channel
         Config.TwitchIRC_connectInfo.Instance.setChannel_Name(IRC_infoInputs[2].text);
         char[] chat = Config.TwitchIRC_connectInfo.Instance.getChannel_Name().ToCharArray();
-        if (chat[0] != '#'){
+        if (chat.Length > 0 && chat[0] != '#'){
             Config.TwitchIRC_connectInfo.Instance.setChannel_Name("#"+Config.TwitchIRC_connectInfo.Instance.getChannel_Name());
         }
         Debug.Log(Config.TwitchIRC_connectInfo.Instance.getChannel_Name());

@@ -10,10 +10,10 @@ using Xunit;
 /// </summary>
 public class ChatTests
 {
-	static MainScene Connected( string token )
+	static MainScene Connected( string token , string channel = "mychannel" )
 	{
 		UnityEngine.Object.Destroy( TwitchIrc.Instance.gameObject );
-		Scenes.Title( "mybot" , token , "mychannel" ).StartBtn( );
+		Scenes.Title( "mybot" , token , channel ).StartBtn( );
 		MainScene scene = Host.Started( );
 		scene.IRC.DoConnect( );
 		return scene;
@@ -47,9 +47,10 @@ public class ChatTests
 	}
 
 	[Fact]
-	public void ABlankTokenOrAFailedLoginShowsTheErrorPanel( )
+	public void ABlankTokenOrChannelOrAFailedLoginShowsTheErrorPanel( )
 	{
 		Assert.True( Connected( "" ).IRC.errorMessageUI.activeInHierarchy );
+		Assert.True( Connected( "oauth:local" , "" ).IRC.errorMessageUI.activeInHierarchy );
 		TcpListener server = new TcpListener( IPAddress.Loopback , 0 );
 		server.Start( );
 		Environment.SetEnvironmentVariable( "TWITCH_IRC_PORT" , ( (IPEndPoint)server.LocalEndpoint ).Port.ToString( ) );
