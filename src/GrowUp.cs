@@ -52,8 +52,7 @@ public class GrowUp : MonoBehaviour {
 		//Tree responded
 		foreach( GameObject tree in trees ){
 			TreeAI ta		= tree.GetComponent<TreeAI>( );
-			int value1		= System.Convert.ToInt32( value[ta.status.Command] );
-			ta.Setting ( value1 );
+			ta.Setting ( System.Convert.ToInt32( value[ta.status.Command] ) );
 			
 		}
 		return true;
